@@ -31,7 +31,8 @@ namespace CentralError {
     }
 
     /// <summary>
-    /// One element whose text is its value; numbers are written with the invariant culture.
+    /// One element whose text is its value; numbers are written with the invariant culture, and a
+    /// null or empty value leaves the element empty.
     /// </summary>
     public class ElementValue<T> {
         private readonly XmlElement _element;
@@ -41,7 +42,14 @@ namespace CentralError {
         }
 
         public T Value {
-            set { _element.InnerText = Convert.ToString(value, CultureInfo.InvariantCulture); }
+            set {
+                // An empty text node would be indented into whitespace when the document is saved.
+                string text = Convert.ToString(value, CultureInfo.InvariantCulture);
+                if (text.Length > 0)
+                    _element.InnerText = text;
+                else
+                    _element.IsEmpty = true;
+            }
         }
     }
 
