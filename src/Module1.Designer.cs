@@ -10,6 +10,11 @@
 
 internal class Module1 {
     private static System.Collections.Generic.Dictionary<string, System.Reflection.Assembly> assemblies;
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Initialize() {
+        assemblies = new System.Collections.Generic.Dictionary<string, System.Reflection.Assembly>();
+        System.AppDomain.CurrentDomain.AssemblyResolve += OnResolveAssembly;
+    }
     private static System.Reflection.Assembly OnResolveAssembly(object sender, System.ResolveEventArgs args) {
         string embeddedName = "Vitevic.EmbeddedAssembly." + new System.Reflection.AssemblyName(args.Name).Name + ".dll";
         if (assemblies.ContainsKey(embeddedName)) {
