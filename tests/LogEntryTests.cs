@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using CentralError;
 using ErrorSystem;
@@ -7,6 +9,12 @@ using Xunit;
 
 public class LogEntryTests {
     private readonly XmlElement _appElement = new XmlDocument().CreateElement("app");
+
+    // As beside the example, CentralError.dll stands only inside ErrorSystem.dll: ErrorSystem's code runs
+    // here, so its resolver is set going before a test that names CentralError's types is compiled.
+    public LogEntryTests() {
+        new LogEntry("m", "t");
+    }
 
     // Appends the entry to the app element and returns its fields as "name=text" in written order.
     private string Write(LogEntry entry) {
@@ -77,5 +85,17 @@ public class LogEntryTests {
 
         entry.Severity = SeverityLevel.Unused;
         Assert.DoesNotContain("severity", Write(entry));
+    }
+}
+
+public class EmbeddedAssemblyTests {
+    [Fact]
+    public void ResolverLoadsCentralErrorFromInsideErrorSystem() {
+        new LogEntry("m", "t");
+        // No CentralError.dll stands beside the tests, so only ErrorSystem's resolver can answer.
+        Assembly embedded = Assembly.Load("CentralError");
+        Assert.Equal("CentralError", embedded.GetName().Name);
+        Assert.Equal("", embedded.Location);
+        Assert.Throws<FileNotFoundException>(() => Assembly.Load("NoSuchAssembly"));
     }
 }
