@@ -25,6 +25,8 @@ class Program {
         Write(full, bare);
     }
 
+    // Names CentralError's types, so it is called only after Main has used ErrorSystem, whose resolver
+    // then loads CentralError from inside ErrorSystem.dll.
     static void Write(params LogEntry[] entries) {
         XmlDocument document = new XmlDocument();
         CentralError.appType app = new CentralError.appType(document.AppendChild(document.CreateElement("app")));
