@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,8 @@ public class LogEntryTests {
     // here, so its resolver is set going before a test that names CentralError's types is compiled.
     public LogEntryTests() {
         new LogEntry("m", "t");
+        // A day-first culture, so a stamp written with the current culture's pattern shows.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
     }
 
     // Appends the entry to the app element and returns its fields as "name=text" in written order.
@@ -68,8 +71,9 @@ public class LogEntryTests {
         entry.Severity = SeverityLevel.Deadlock;
         entry.Step = "post";
         entry.Site = "main-office";
+        entry.UtcTimeStamp = new DateTime(2026, 12, 18, 9, 5, 7, DateTimeKind.Utc);
 
-        Assert.Equal("title=Invoice not posted utcTstamp=" + entry.UtcTimeStamp + " id=E-1001 type=5 tag=invoices module=Billing"
+        Assert.Equal("title=Invoice not posted utcTstamp=2026-12-18T09:05:07.0000000Z id=E-1001 type=5 tag=invoices module=Billing"
             + " method=Invoice.Post message=locked stack=at Invoice.Post() severity=8 step=post site=main-office", Write(entry));
 
         appType app = new appType(_appElement);
@@ -81,7 +85,7 @@ public class LogEntryTests {
     [Fact]
     public void ToXmlEntryLeavesOutNullOptionalFieldsAndOnlyUnusedSeverity() {
         LogEntry entry = new LogEntry("Startup", "Service started");
-        Assert.Equal("title=Service started utcTstamp=" + entry.UtcTimeStamp + " id= type=0 module=Startup method= message= severity=0", Write(entry));
+        Assert.Equal("title=Service started utcTstamp=" + entry.UtcTimeStamp.ToString("o") + " id= type=0 module=Startup method= message= severity=0", Write(entry));
 
         entry.Severity = SeverityLevel.Unused;
         Assert.DoesNotContain("severity", Write(entry));

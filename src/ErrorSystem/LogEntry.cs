@@ -223,9 +223,9 @@ namespace ErrorSystem {
 
             // required entities.
             xentry.title.Append().Value = this.Title;
-            // DateTime.ToString() with no format uses the current culture's default pattern. The
-            // written text can therefore differ between machines.
-            xentry.utcTstamp.Append().Value = this.UtcTimeStamp.ToString();
+            // The round-trip pattern ("o") is culture-invariant, so every machine writes the same
+            // ISO 8601 text.
+            xentry.utcTstamp.Append().Value = this.UtcTimeStamp.ToString("o");
             xentry.id.Append().Value = this.Id;
             // Written as the integer value, not the name, because the enum values mirror the
             // schema's values.
