@@ -241,10 +241,10 @@ namespace ErrorSystem {
             xentry.message.Append().Value = this.Message;
             if (this.StackTrace != null)
                 xentry.stack.Append().Value = this.StackTrace;
-            // The test is on the number, not the member. Unused (-1) is skipped, and every value
-            // from Undefined (0) to Hardware (13), or any larger int set through SeverityNum, is
+            // Enums compare by their numbers. Unused (-1) is skipped, and every value from
+            // Undefined (0) to Hardware (13), or any larger int set through SeverityNum, is
             // written.
-            if (this.SeverityNum > -1)
+            if (this.Severity > SeverityLevel.Unused)
                 xentry.severity.Append().Value = this.SeverityNum;
             if (this.Step != null)
                 xentry.step.Append().Value = this.Step;
